@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace PELROLIA._AFK_Idle_Game
+{
+    public partial class Setting : Window
+    {
+
+        private readonly List<string> scaleIntefaceList = new List<string>();
+
+        private int intefaceColor;
+        private int scaleIndex;
+
+        private bool isOpen;
+
+        public Setting()
+        {
+            InitializeComponent();
+            SetScaleInterface();
+        }
+
+        private void SetScaleInterface()
+        {
+            double value = SystemParameters.PrimaryScreenHeight;
+
+            scaleIntefaceList.Add("50%");
+
+            if (value >= 696)
+            {
+                scaleIntefaceList.Add("67%");
+            }
+            if (value >= 779)
+            {
+                scaleIntefaceList.Add("75%");
+            }
+            if (value >= 831)
+            {
+                scaleIntefaceList.Add("80%");
+            }
+            if (value >= 935)
+            {
+                scaleIntefaceList.Add("90%");
+            }
+            if (value >= 1038)
+            {
+                scaleIntefaceList.Add("100%");
+            }
+            if (value >= 1142)
+            {
+                scaleIntefaceList.Add("110%");
+            }
+            if (value >= 1298)
+            {
+                scaleIntefaceList.Add("125%");
+            }
+            if (value >= 1557)
+            {
+                scaleIntefaceList.Add("150%");
+            }
+            scaleComboBox.ItemsSource = scaleIntefaceList.ToArray();
+
+            if (Data.INTERFACE_RESIZE == 1)
+            {
+                checkBox.IsChecked = true;
+                SetupZoom(Data.SCALE_INDEX);
+            }
+            else
+            {
+                checkBox.IsChecked = false;
+            }
+
+            Top = MainWindow.MW.Top + ((MainWindow.MW.Height - Height) / 2);
+            Left = MainWindow.MW.Left + ((MainWindow.MW.Width - Width) / 2);
+
+            intefaceColor = interfaceColorComboBox.SelectedIndex = Data.INTERFACE_COLOR;
+            scaleIndex = scaleComboBox.SelectedIndex = Data.SCALE_INDEX;
+
+            isOpen = true;
+        }
+
+        private void CheckBox_Checked(object sender, RoutedEventArgs e)
+        {
+            if (isOpen)
+            {
+                SetupZoom(scaleIndex);
+            }
+        }
+
+
+        private void Drag_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            DragMove();
+        }
+
+        private void ClosePanel(object sender, RoutedEventArgs e)
+        {
+            ClosePanel();
+        }
+
+        private void ScaleComboBox_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (scaleIndex != scaleComboBox.SelectedIndex && isOpen)
+            {
+                scaleIndex = scaleComboBox.SelectedIndex;
+                MainWindow.MW.SetupZoom(scaleIndex);
+                if (checkBox.IsChecked.Value)
+                {
+                    SetupZoom(scaleIndex);
+                }
+            }
+
+        }
+        private void InterfaceColorComboBox_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (intefaceColor != interfaceColorComboBox.SelectedIndex && isOpen)
+            {
+                intefaceColor = interfaceColorComboBox.SelectedIndex;
+                MainWindow.MW.ChangeInterfaceColor(intefaceColor);
+            }
+        }
+
+        private void ClearCache(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                MainWindow.MW.ClearCache();
+                txtInfo.Content = "Кэш успешно очищен!";
+                ClearTextInfo();
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+
+        private async void ClearTextInfo()
+        {
+            await Task.Delay(5000);
+            txtInfo.Content = "";
+        }
+
+        private void ButtonSettingCancel(object sender, RoutedEventArgs e)
+        {
+            ClosePanel();
+        }
+
+        private void ButtonSettingApply(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Data.INTERFACE_COLOR = intefaceColor;
+                Data.SCALE_INDEX = scaleIndex;
+
+                IniFile ini = new IniFile(Data.FILE_CONFIG);
+                ini.Write("ScaleIndex", Data.SCALE_INDEX.ToString(), "Config");
+                ini.Write("InterfaceColor", Data.INTERFACE_COLOR.ToString(), "Config");
+                ini.Write("InterfaceResize", Convert.ToInt32(checkBox.IsChecked).ToString(), "Config");
+
+            }
+            catch (Exception)
+            {
+
+            }
+            ClosePanel();
+        }
+
+        private void ClosePanel()
+        {
+            if (intefaceColor != Data.INTERFACE_COLOR)
+            {
+                MainWindow.MW.ChangeInterfaceColor(Data.INTERFACE_COLOR);
+
+            }
+            if (scaleIndex != Data.SCALE_INDEX)
+            {
+                MainWindow.MW.SetupZoom(Data.SCALE_INDEX);
+
+            }
+            Data.IS_SETTING_PANEL_OPEN = false;
+            Close();
+        }
+
+        public void SetupZoom(int zoom)
+        {
+            try
+            {
+                double quality;
+
+                switch (zoom)
+                {
+                    case 0:
+                        quality = 0.5;
+                        break;
+                    case 1:
+                        quality = 0.67;
+                        break;
+                    case 2:
+                        quality = 0.75;
+                        break;
+                    case 3:
+                        quality = 0.81;
+                        break;
+                    case 4:
+                        quality = 0.91;
+                        break;
+                    case 5:
+                        quality = 1.0;
+                        break;
+                    case 6:
+                        quality = 1.1;
+                        break;
+                    case 7:
+                        quality = 1.25;
+                        break;
+                    case 8:
+                        quality = 1.5;
+                        break;
+                    default:
+                        quality = 1.0;
+                        break;
+                }
+
+                Width = 450 * quality;
+                Height = 250 * quality;
+
+                close.Width = 18 * quality;
+                close.Height = 18 * quality;
+                close.Margin = new Thickness(0, 13 * quality, 20 * quality, 0);
+
+                txtTitleGrid.Width = 450 * quality;
+                txtTitleGrid.Height = 40 * quality;
+
+                txtTitle.FontSize = 22 * quality;
+
+                contentGrid.Width = 410 * quality;
+                contentGrid.Height = 60 * quality;
+                contentGrid.Margin = new Thickness(0, 70 * quality, 0, 0);
+
+                txtScale.FontSize = txtColor.FontSize = txtClear.FontSize = scaleComboBox.FontSize = interfaceColorComboBox.FontSize = 14 * quality;
+
+                txtScale.Width = txtColor.Width = txtClear.Width = 140 * quality;
+                txtScale.Height = txtColor.Height = txtClear.Height = 40 * quality;
+
+                txtScale.Margin = new Thickness(-10 * quality, 0, 0, 0);
+                txtColor.Margin = new Thickness(135 * quality, 0, 0, 0);
+                txtClear.Margin = new Thickness(280 * quality, 0, 0, 0);
+
+                scaleComboBox.Width = clearCache.Width = 100 * quality;
+                interfaceColorComboBox.Width = 150 * quality;
+                scaleComboBox.Height = clearCache.Height = interfaceColorComboBox.Height = 24 * quality;
+
+                scaleComboBox.MaxDropDownHeight = interfaceColorComboBox.MaxDropDownHeight = 115 * quality;
+
+                scaleComboBox.Margin = new Thickness(10 * quality, 33 * quality, 0, 0);
+                interfaceColorComboBox.Margin = new Thickness(130 * quality, 33 * quality, 0, 0);
+                clearCache.Margin = new Thickness(300 * quality, 33 * quality, 0, 0);
+
+                buttonGrid.Width = 420 * quality;
+                buttonGrid.Height = 40 * quality;
+                buttonGrid.Margin = new Thickness(0, 0, 0, 30 * quality);
+
+                button_setting_ok.Width = button_setting_apply.Width = 100 * quality;
+                button_setting_ok.Height = button_setting_apply.Height = 24 * quality;
+
+                button_setting_ok.Margin = new Thickness(0, 0, 120 * quality, 0);
+                button_setting_apply.Margin = new Thickness(120 * quality, 0, 0, 0);
+
+
+                checkBoxGrid.Width = 410 * quality;
+                checkBoxGrid.Height = 30 * quality;
+                checkBoxGrid.Margin = new Thickness(0, 135 * quality, 0, 0);
+
+                checkBox.FontSize = 16 * quality;
+                checkBox.Width = 290 * quality;
+                checkBox.Height = 20 * quality;
+                checkBox.Margin = new Thickness(25 * quality, 0, 0, 0);
+
+
+                txtInfoGrid.Width = 410 * quality;
+                txtInfoGrid.Height = 30 * quality;
+                txtInfoGrid.Margin = new Thickness(0, 158 * quality, 0, 0);
+
+                txtInfo.FontSize = 14 * quality;
+                txtInfo.Width = 410 * quality;
+                txtInfo.Height = 40 * quality;
+
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+    }
+}

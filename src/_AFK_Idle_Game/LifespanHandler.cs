@@ -1,0 +1,43 @@
+using CefSharp;
+using System;
+
+namespace PELROLIA._AFK_Idle_Game
+{
+	internal class LifespanHandler : ILifeSpanHandler
+	{
+		public static IBrowser popup_browser;
+		public static IWebBrowser popup_browserControl;
+		public event Action<string> popup_request;
+
+		bool ILifeSpanHandler.OnBeforePopup(IWebBrowser browserControl, IBrowser browser, IFrame frame, string targetUrl, string targetFrameName, WindowOpenDisposition targetDisposition, bool userGesture, IPopupFeatures popupFeatures, IWindowInfo windowInfo, IBrowserSettings browserSettings, ref bool noJavascriptAccess, out IWebBrowser newBrowser)
+		{
+			LifespanHandler.popup_browser = browser;
+			LifespanHandler.popup_browserControl = browserControl;
+			if (targetDisposition == WindowOpenDisposition.NewPopup)
+			{
+				newBrowser = null;
+				return false;
+			}
+			Action<string> popup_request = this.popup_request;
+			if (popup_request != null)
+			{
+				popup_request(targetUrl);
+			}
+			newBrowser = null;
+			return true;
+		}
+
+		bool ILifeSpanHandler.DoClose(IWebBrowser browserControl, IBrowser browser)
+		{
+			return false;
+		}
+
+		void ILifeSpanHandler.OnBeforeClose(IWebBrowser browserControl, IBrowser browser)
+		{
+		}
+
+		void ILifeSpanHandler.OnAfterCreated(IWebBrowser browserControl, IBrowser browser)
+		{
+		}
+	}
+}
