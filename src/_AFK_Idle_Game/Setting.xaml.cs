@@ -154,6 +154,7 @@ namespace PELROLIA._AFK_Idle_Game
             {
                 Data.INTERFACE_COLOR = intefaceColor;
                 Data.SCALE_INDEX = scaleIndex;
+                Data.INTERFACE_RESIZE = Convert.ToInt32(checkBox.IsChecked);
 
                 IniFile ini = new IniFile(Data.FILE_CONFIG);
                 ini.Write("ScaleIndex", Data.SCALE_INDEX.ToString(), "Config");
