@@ -16,31 +16,27 @@ namespace PELROLIA._AFK_Idle_Game.Tests
 			}
 		}
 
-		private static bool Popup(ILifeSpanHandler handler, string url, WindowOpenDisposition disposition)
+		private static bool Popup(string url, WindowOpenDisposition disposition, List<string> requested)
 		{
+			var handler = new LifespanHandler();
+			handler.popup_request += requested.Add;
 			bool noJavascriptAccess = false;
-			return handler.OnBeforePopup(null, null, null, url, "", disposition, true, null, null, null, ref noJavascriptAccess, out _);
+			return ((ILifeSpanHandler)handler).OnBeforePopup(null, null, null, url, "", disposition, true, null, null, null, ref noJavascriptAccess, out _);
 		}
 
 		[Fact]
 		public void LinkForNewTabIsHandedOnToOpen()
 		{
-			var handler = new LifespanHandler();
 			var requested = new List<string>();
-			handler.popup_request += requested.Add;
-
-			Assert.True(Popup(handler, "https://game-portal.example/news", WindowOpenDisposition.NewForegroundTab));
+			Assert.True(Popup("https://game-portal.example/news", WindowOpenDisposition.NewForegroundTab, requested));
 			Assert.Equal(new[] { "https://game-portal.example/news" }, requested);
 		}
 
 		[Fact]
 		public void PopupIsLeftToTheBrowser()
 		{
-			var handler = new LifespanHandler();
 			var requested = new List<string>();
-			handler.popup_request += requested.Add;
-
-			Assert.False(Popup(handler, "https://game-portal.example/pay", WindowOpenDisposition.NewPopup));
+			Assert.False(Popup("https://game-portal.example/pay", WindowOpenDisposition.NewPopup, requested));
 			Assert.Empty(requested);
 		}
 
