@@ -25,7 +25,7 @@ namespace PELROLIA._AFK_Idle_Game
 		public static int ReadUrl(string txt, string key)
 		{
 			string[] arr = txt.Split('\n');
-			for (int i = 0; i < (int)arr.Length; i++)
+			for (int i = 0; i < arr.Length; i++)
 			{
 				if (arr[i].IndexOf(key + "=") == 0)
 				{
@@ -41,7 +41,7 @@ namespace PELROLIA._AFK_Idle_Game
 		{
 			string result = "";
 			string[] arr = txt.Split('\n');
-			for (int i = 0; i < (int)arr.Length; i++)
+			for (int i = 0; i < arr.Length; i++)
 			{
 				if (arr[i].IndexOf(key + "=") == 0)
 				{

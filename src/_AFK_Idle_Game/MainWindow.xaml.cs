@@ -160,16 +160,16 @@ namespace PELROLIA._AFK_Idle_Game
 		// =================== Cef
 		private void MyBrowserFrameLoadStart(object sender, FrameLoadStartEventArgs e)
 		{
-			this.Dispatcher.Invoke((Action)(() => { }));
+			this.Dispatcher.Invoke(() => { });
 		}
 
 		private void MyBrowserOnFrameLoadEnd(object sender, FrameLoadEndEventArgs e)
 		{
-			this.Dispatcher.Invoke((Action)(() =>
+			this.Dispatcher.Invoke(() =>
 			{
 				if (!start) start = true;
 				Browser.ZoomLevel = PercentageToToZoomLevel(Data.ZOOM);
-			}));
+			});
 		}
 
 		private void MyBrowserLoadError(object sender, LoadErrorEventArgs e)
@@ -186,9 +186,9 @@ namespace PELROLIA._AFK_Idle_Game
 
 		private void MyBrowserLoadingStateChanged(object sender, LoadingStateChangedEventArgs e)
 		{
-			this.Dispatcher.Invoke((Action)(() =>
+			this.Dispatcher.Invoke(() =>
 			{
-			}));
+			});
 		}
 
 		private void MyBrowserConsoleMessage(object sender, ConsoleMessageEventArgs e)
@@ -337,10 +337,10 @@ namespace PELROLIA._AFK_Idle_Game
 
 		private void LifePopupRequest(string popup_request)
 		{
-			this.Dispatcher.Invoke((Action)(() =>
+			this.Dispatcher.Invoke(() =>
 			{
 				OpenBrowser(popup_request);
-			}));
+			});
 		}
 
 		private void OpenBrowser(string url)
