@@ -18,11 +18,7 @@ namespace PELROLIA._AFK_Idle_Game
 				newBrowser = null;
 				return false;
 			}
-			Action<string> popup_request = this.popup_request;
-			if (popup_request != null)
-			{
-				popup_request(targetUrl);
-			}
+			popup_request?.Invoke(targetUrl);
 			newBrowser = null;
 			return true;
 		}
