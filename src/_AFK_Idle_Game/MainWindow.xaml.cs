@@ -142,7 +142,7 @@ namespace PELROLIA._AFK_Idle_Game
 				}
 				if (start)
 				{
-					Browser.ZoomLevel = PercentageToToZoomLevel(Data.ZOOM);
+					Browser.ZoomLevel = PercentageToZoomLevel(Data.ZOOM);
 				}
 				this.imageBg.Width = this.Width = 572 * i; this.imageBg.Height = this.Height = 1038 * i;
 				this.gridBrowser.Width = 550 * i; this.gridBrowser.Height = 976 * i; this.gridBrowser.Margin = new Thickness(-1, 00 * i, 0, 16 * i);
@@ -168,7 +168,7 @@ namespace PELROLIA._AFK_Idle_Game
 			this.Dispatcher.Invoke(() =>
 			{
 				if (!start) start = true;
-				Browser.ZoomLevel = PercentageToToZoomLevel(Data.ZOOM);
+				Browser.ZoomLevel = PercentageToZoomLevel(Data.ZOOM);
 			});
 		}
 
@@ -199,7 +199,7 @@ namespace PELROLIA._AFK_Idle_Game
 		{
 		}
 
-		private double PercentageToToZoomLevel(int percent)
+		private double PercentageToZoomLevel(int percent)
 		{
 			return (double)(percent - 100) / 25;
 		}
