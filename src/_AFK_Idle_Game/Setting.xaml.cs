@@ -10,9 +10,9 @@ namespace PELROLIA._AFK_Idle_Game
     public partial class Setting : Window
     {
 
-        private readonly List<string> scaleIntefaceList = new List<string>();
+        private readonly List<string> scaleInterfaceList = new List<string>();
 
-        private int intefaceColor;
+        private int interfaceColor;
         private int scaleIndex;
 
         private bool isOpen;
@@ -27,41 +27,41 @@ namespace PELROLIA._AFK_Idle_Game
         {
             double value = SystemParameters.PrimaryScreenHeight;
 
-            scaleIntefaceList.Add("50%");
+            scaleInterfaceList.Add("50%");
 
             if (value >= 696)
             {
-                scaleIntefaceList.Add("67%");
+                scaleInterfaceList.Add("67%");
             }
             if (value >= 779)
             {
-                scaleIntefaceList.Add("75%");
+                scaleInterfaceList.Add("75%");
             }
             if (value >= 831)
             {
-                scaleIntefaceList.Add("80%");
+                scaleInterfaceList.Add("80%");
             }
             if (value >= 935)
             {
-                scaleIntefaceList.Add("90%");
+                scaleInterfaceList.Add("90%");
             }
             if (value >= 1038)
             {
-                scaleIntefaceList.Add("100%");
+                scaleInterfaceList.Add("100%");
             }
             if (value >= 1142)
             {
-                scaleIntefaceList.Add("110%");
+                scaleInterfaceList.Add("110%");
             }
             if (value >= 1298)
             {
-                scaleIntefaceList.Add("125%");
+                scaleInterfaceList.Add("125%");
             }
             if (value >= 1557)
             {
-                scaleIntefaceList.Add("150%");
+                scaleInterfaceList.Add("150%");
             }
-            scaleComboBox.ItemsSource = scaleIntefaceList.ToArray();
+            scaleComboBox.ItemsSource = scaleInterfaceList.ToArray();
 
             if (Data.INTERFACE_RESIZE == 1)
             {
@@ -76,7 +76,7 @@ namespace PELROLIA._AFK_Idle_Game
             Top = MainWindow.MW.Top + ((MainWindow.MW.Height - Height) / 2);
             Left = MainWindow.MW.Left + ((MainWindow.MW.Width - Width) / 2);
 
-            intefaceColor = interfaceColorComboBox.SelectedIndex = Data.INTERFACE_COLOR;
+            interfaceColor = interfaceColorComboBox.SelectedIndex = Data.INTERFACE_COLOR;
             scaleIndex = scaleComboBox.SelectedIndex = Data.SCALE_INDEX;
 
             isOpen = true;
@@ -116,10 +116,10 @@ namespace PELROLIA._AFK_Idle_Game
         }
         private void InterfaceColorComboBox_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (intefaceColor != interfaceColorComboBox.SelectedIndex && isOpen)
+            if (interfaceColor != interfaceColorComboBox.SelectedIndex && isOpen)
             {
-                intefaceColor = interfaceColorComboBox.SelectedIndex;
-                MainWindow.MW.ChangeInterfaceColor(intefaceColor);
+                interfaceColor = interfaceColorComboBox.SelectedIndex;
+                MainWindow.MW.ChangeInterfaceColor(interfaceColor);
             }
         }
 
@@ -152,7 +152,7 @@ namespace PELROLIA._AFK_Idle_Game
         {
             try
             {
-                Data.INTERFACE_COLOR = intefaceColor;
+                Data.INTERFACE_COLOR = interfaceColor;
                 Data.SCALE_INDEX = scaleIndex;
                 Data.INTERFACE_RESIZE = Convert.ToInt32(checkBox.IsChecked);
 
@@ -171,7 +171,7 @@ namespace PELROLIA._AFK_Idle_Game
 
         private void ClosePanel()
         {
-            if (intefaceColor != Data.INTERFACE_COLOR)
+            if (interfaceColor != Data.INTERFACE_COLOR)
             {
                 MainWindow.MW.ChangeInterfaceColor(Data.INTERFACE_COLOR);
 
