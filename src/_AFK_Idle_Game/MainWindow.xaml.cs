@@ -96,63 +96,63 @@ namespace PELROLIA._AFK_Idle_Game
 		{
 			try
 			{
-				double i;
+				double scale;
 				switch (zoom)
 				{
 					case 0:
 						Data.ZOOM = 100;
-						i = 0.5;
+						scale = 0.5;
 						break;
 					case 1:
 						Data.ZOOM = 100;
-						i = 0.67;
+						scale = 0.67;
 						break;
 					case 2:
 						Data.ZOOM = 100;
-						i = 0.75;
+						scale = 0.75;
 						break;
 					case 3:
 						Data.ZOOM = 100;
-						i = 0.81;
+						scale = 0.81;
 						break;
 					case 4:
 						Data.ZOOM = 100;
-						i = 0.91;
+						scale = 0.91;
 						break;
 					case 5:
 						Data.ZOOM = 100;
-						i = 1.0;
+						scale = 1.0;
 						break;
 					case 6:
 						Data.ZOOM = 115;
-						i = 1.1;
+						scale = 1.1;
 						break;
 					case 7:
 						Data.ZOOM = 130;
-						i = 1.25;
+						scale = 1.25;
 						break;
 					case 8:
 						Data.ZOOM = 160;
-						i = 1.5;
+						scale = 1.5;
 						break;
 					default:
 						Data.ZOOM = 100;
-						i = 1.0;
+						scale = 1.0;
 						break;
 				}
 				if (start)
 				{
 					Browser.ZoomLevel = PercentageToZoomLevel(Data.ZOOM);
 				}
-				this.imageBg.Width = this.Width = 572 * i; this.imageBg.Height = this.Height = 1038 * i;
-				this.gridBrowser.Width = 550 * i; this.gridBrowser.Height = 976 * i; this.gridBrowser.Margin = new Thickness(-1, 00 * i, 0, 16 * i);
+				this.imageBg.Width = this.Width = 572 * scale; this.imageBg.Height = this.Height = 1038 * scale;
+				this.gridBrowser.Width = 550 * scale; this.gridBrowser.Height = 976 * scale; this.gridBrowser.Margin = new Thickness(-1, 00 * scale, 0, 16 * scale);
 				rectBrowser.Rect = new Rect() { Width = gridBrowser.Width, Height = gridBrowser.Height };
-				rectBrowser.RadiusX = rectBrowser.RadiusY = 30 * i;
-				this.minimaze.Width = 22 * i; this.minimaze.Height = 18 * i; this.minimaze.Margin = new Thickness(0, 2 * i, 80 * i, 0);
-				this.close.Width = 18 * i; this.close.Height = 18 * i; this.close.Margin = new Thickness(0, 4 * i, 50 * i, 0);
-				this.update.Width = 22 * i; this.update.Height = 18 * i; this.update.Margin = new Thickness(0, 4 * i, 112 * i, 0);
-				this.menu.Width = 82 * i; this.menu.Height = 24 * i; ; this.menu.Margin = new Thickness(0, 0, 0, 10 * i);
-				this.txtTitleGrid.Width = 200 * i; this.txtTitleGrid.Height = 30 * i; this.txtTitle.FontSize = 16 * i;
+				rectBrowser.RadiusX = rectBrowser.RadiusY = 30 * scale;
+				this.minimaze.Width = 22 * scale; this.minimaze.Height = 18 * scale; this.minimaze.Margin = new Thickness(0, 2 * scale, 80 * scale, 0);
+				this.close.Width = 18 * scale; this.close.Height = 18 * scale; this.close.Margin = new Thickness(0, 4 * scale, 50 * scale, 0);
+				this.update.Width = 22 * scale; this.update.Height = 18 * scale; this.update.Margin = new Thickness(0, 4 * scale, 112 * scale, 0);
+				this.menu.Width = 82 * scale; this.menu.Height = 24 * scale; ; this.menu.Margin = new Thickness(0, 0, 0, 10 * scale);
+				this.txtTitleGrid.Width = 200 * scale; this.txtTitleGrid.Height = 30 * scale; this.txtTitle.FontSize = 16 * scale;
 			}
 			catch (Exception ex1) { }
 		}

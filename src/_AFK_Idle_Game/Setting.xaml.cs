@@ -189,105 +189,105 @@ namespace PELROLIA._AFK_Idle_Game
         {
             try
             {
-                double quality;
+                double scale;
 
                 switch (zoom)
                 {
                     case 0:
-                        quality = 0.5;
+                        scale = 0.5;
                         break;
                     case 1:
-                        quality = 0.67;
+                        scale = 0.67;
                         break;
                     case 2:
-                        quality = 0.75;
+                        scale = 0.75;
                         break;
                     case 3:
-                        quality = 0.81;
+                        scale = 0.81;
                         break;
                     case 4:
-                        quality = 0.91;
+                        scale = 0.91;
                         break;
                     case 5:
-                        quality = 1.0;
+                        scale = 1.0;
                         break;
                     case 6:
-                        quality = 1.1;
+                        scale = 1.1;
                         break;
                     case 7:
-                        quality = 1.25;
+                        scale = 1.25;
                         break;
                     case 8:
-                        quality = 1.5;
+                        scale = 1.5;
                         break;
                     default:
-                        quality = 1.0;
+                        scale = 1.0;
                         break;
                 }
 
-                Width = 450 * quality;
-                Height = 250 * quality;
+                Width = 450 * scale;
+                Height = 250 * scale;
 
-                close.Width = 18 * quality;
-                close.Height = 18 * quality;
-                close.Margin = new Thickness(0, 13 * quality, 20 * quality, 0);
+                close.Width = 18 * scale;
+                close.Height = 18 * scale;
+                close.Margin = new Thickness(0, 13 * scale, 20 * scale, 0);
 
-                txtTitleGrid.Width = 450 * quality;
-                txtTitleGrid.Height = 40 * quality;
+                txtTitleGrid.Width = 450 * scale;
+                txtTitleGrid.Height = 40 * scale;
 
-                txtTitle.FontSize = 22 * quality;
+                txtTitle.FontSize = 22 * scale;
 
-                contentGrid.Width = 410 * quality;
-                contentGrid.Height = 60 * quality;
-                contentGrid.Margin = new Thickness(0, 70 * quality, 0, 0);
+                contentGrid.Width = 410 * scale;
+                contentGrid.Height = 60 * scale;
+                contentGrid.Margin = new Thickness(0, 70 * scale, 0, 0);
 
-                txtScale.FontSize = txtColor.FontSize = txtClear.FontSize = scaleComboBox.FontSize = interfaceColorComboBox.FontSize = 14 * quality;
+                txtScale.FontSize = txtColor.FontSize = txtClear.FontSize = scaleComboBox.FontSize = interfaceColorComboBox.FontSize = 14 * scale;
 
-                txtScale.Width = txtColor.Width = txtClear.Width = 140 * quality;
-                txtScale.Height = txtColor.Height = txtClear.Height = 40 * quality;
+                txtScale.Width = txtColor.Width = txtClear.Width = 140 * scale;
+                txtScale.Height = txtColor.Height = txtClear.Height = 40 * scale;
 
-                txtScale.Margin = new Thickness(-10 * quality, 0, 0, 0);
-                txtColor.Margin = new Thickness(135 * quality, 0, 0, 0);
-                txtClear.Margin = new Thickness(280 * quality, 0, 0, 0);
+                txtScale.Margin = new Thickness(-10 * scale, 0, 0, 0);
+                txtColor.Margin = new Thickness(135 * scale, 0, 0, 0);
+                txtClear.Margin = new Thickness(280 * scale, 0, 0, 0);
 
-                scaleComboBox.Width = clearCache.Width = 100 * quality;
-                interfaceColorComboBox.Width = 150 * quality;
-                scaleComboBox.Height = clearCache.Height = interfaceColorComboBox.Height = 24 * quality;
+                scaleComboBox.Width = clearCache.Width = 100 * scale;
+                interfaceColorComboBox.Width = 150 * scale;
+                scaleComboBox.Height = clearCache.Height = interfaceColorComboBox.Height = 24 * scale;
 
-                scaleComboBox.MaxDropDownHeight = interfaceColorComboBox.MaxDropDownHeight = 115 * quality;
+                scaleComboBox.MaxDropDownHeight = interfaceColorComboBox.MaxDropDownHeight = 115 * scale;
 
-                scaleComboBox.Margin = new Thickness(10 * quality, 33 * quality, 0, 0);
-                interfaceColorComboBox.Margin = new Thickness(130 * quality, 33 * quality, 0, 0);
-                clearCache.Margin = new Thickness(300 * quality, 33 * quality, 0, 0);
+                scaleComboBox.Margin = new Thickness(10 * scale, 33 * scale, 0, 0);
+                interfaceColorComboBox.Margin = new Thickness(130 * scale, 33 * scale, 0, 0);
+                clearCache.Margin = new Thickness(300 * scale, 33 * scale, 0, 0);
 
-                buttonGrid.Width = 420 * quality;
-                buttonGrid.Height = 40 * quality;
-                buttonGrid.Margin = new Thickness(0, 0, 0, 30 * quality);
+                buttonGrid.Width = 420 * scale;
+                buttonGrid.Height = 40 * scale;
+                buttonGrid.Margin = new Thickness(0, 0, 0, 30 * scale);
 
-                button_setting_ok.Width = button_setting_apply.Width = 100 * quality;
-                button_setting_ok.Height = button_setting_apply.Height = 24 * quality;
+                button_setting_ok.Width = button_setting_apply.Width = 100 * scale;
+                button_setting_ok.Height = button_setting_apply.Height = 24 * scale;
 
-                button_setting_ok.Margin = new Thickness(0, 0, 120 * quality, 0);
-                button_setting_apply.Margin = new Thickness(120 * quality, 0, 0, 0);
-
-
-                checkBoxGrid.Width = 410 * quality;
-                checkBoxGrid.Height = 30 * quality;
-                checkBoxGrid.Margin = new Thickness(0, 135 * quality, 0, 0);
-
-                checkBox.FontSize = 16 * quality;
-                checkBox.Width = 290 * quality;
-                checkBox.Height = 20 * quality;
-                checkBox.Margin = new Thickness(25 * quality, 0, 0, 0);
+                button_setting_ok.Margin = new Thickness(0, 0, 120 * scale, 0);
+                button_setting_apply.Margin = new Thickness(120 * scale, 0, 0, 0);
 
 
-                txtInfoGrid.Width = 410 * quality;
-                txtInfoGrid.Height = 30 * quality;
-                txtInfoGrid.Margin = new Thickness(0, 158 * quality, 0, 0);
+                checkBoxGrid.Width = 410 * scale;
+                checkBoxGrid.Height = 30 * scale;
+                checkBoxGrid.Margin = new Thickness(0, 135 * scale, 0, 0);
 
-                txtInfo.FontSize = 14 * quality;
-                txtInfo.Width = 410 * quality;
-                txtInfo.Height = 40 * quality;
+                checkBox.FontSize = 16 * scale;
+                checkBox.Width = 290 * scale;
+                checkBox.Height = 20 * scale;
+                checkBox.Margin = new Thickness(25 * scale, 0, 0, 0);
+
+
+                txtInfoGrid.Width = 410 * scale;
+                txtInfoGrid.Height = 30 * scale;
+                txtInfoGrid.Margin = new Thickness(0, 158 * scale, 0, 0);
+
+                txtInfo.FontSize = 14 * scale;
+                txtInfo.Width = 410 * scale;
+                txtInfo.Height = 40 * scale;
 
             }
             catch (Exception)
