@@ -145,13 +145,13 @@ namespace PELROLIA._AFK_Idle_Game
 					Browser.ZoomLevel = PercentageToZoomLevel(Data.ZOOM);
 				}
 				this.imageBg.Width = this.Width = 572 * scale; this.imageBg.Height = this.Height = 1038 * scale;
-				this.gridBrowser.Width = 550 * scale; this.gridBrowser.Height = 976 * scale; this.gridBrowser.Margin = new Thickness(-1, 00 * scale, 0, 16 * scale);
+				this.gridBrowser.Width = 550 * scale; this.gridBrowser.Height = 976 * scale; this.gridBrowser.Margin = new Thickness(-1, 0, 0, 16 * scale);
 				rectBrowser.Rect = new Rect() { Width = gridBrowser.Width, Height = gridBrowser.Height };
 				rectBrowser.RadiusX = rectBrowser.RadiusY = 30 * scale;
 				this.minimaze.Width = 22 * scale; this.minimaze.Height = 18 * scale; this.minimaze.Margin = new Thickness(0, 2 * scale, 80 * scale, 0);
 				this.close.Width = 18 * scale; this.close.Height = 18 * scale; this.close.Margin = new Thickness(0, 4 * scale, 50 * scale, 0);
 				this.update.Width = 22 * scale; this.update.Height = 18 * scale; this.update.Margin = new Thickness(0, 4 * scale, 112 * scale, 0);
-				this.menu.Width = 82 * scale; this.menu.Height = 24 * scale; ; this.menu.Margin = new Thickness(0, 0, 0, 10 * scale);
+				this.menu.Width = 82 * scale; this.menu.Height = 24 * scale; this.menu.Margin = new Thickness(0, 0, 0, 10 * scale);
 				this.txtTitleGrid.Width = 200 * scale; this.txtTitleGrid.Height = 30 * scale; this.txtTitle.FontSize = 16 * scale;
 			}
 			catch (Exception ex1) { }
