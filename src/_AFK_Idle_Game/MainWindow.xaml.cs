@@ -89,7 +89,7 @@ namespace PELROLIA._AFK_Idle_Game
 				SetupZoom(Data.SCALE_INDEX);
 				ChangeInterfaceColor(Data.INTERFACE_COLOR);
 			}
-			catch (Exception ex1) { }
+			catch (Exception) { }
 		}
 
 		public void SetupZoom(int zoom)
@@ -154,7 +154,7 @@ namespace PELROLIA._AFK_Idle_Game
 				this.menu.Width = 82 * scale; this.menu.Height = 24 * scale; this.menu.Margin = new Thickness(0, 0, 0, 10 * scale);
 				this.txtTitleGrid.Width = 200 * scale; this.txtTitleGrid.Height = 30 * scale; this.txtTitle.FontSize = 16 * scale;
 			}
-			catch (Exception ex1) { }
+			catch (Exception) { }
 		}
 
 		// =================== Cef
@@ -181,7 +181,7 @@ namespace PELROLIA._AFK_Idle_Game
 					Browser.LoadHtml(Data.MSG_ERROR_LOAD, e.FailedUrl);
 				}
 			}
-			catch (Exception ex1) { }
+			catch (Exception) { }
 		}
 
 		private void MyBrowserLoadingStateChanged(object sender, LoadingStateChangedEventArgs e)
